@@ -19,6 +19,8 @@ namespace BELRITIA.WeekNumberUtils.Tests
         [Theory]
         [InlineData(2021, 1, 1, 2020, 53)]
         [InlineData(2018, 12, 31, 2019, 1)]
+        [InlineData(2025, 12, 31, 2026, 1)]
+        [InlineData(2017, 1, 1, 2016, 52)]
         public void DateGivesItsIsoWeekAtTheYearEdges(int year, int month, int day, int weekYear, int week)
         {
             var weekNumber = new WeekNumber(new DateTime(year, month, day));
