@@ -4,8 +4,14 @@ using Xunit;
 
 namespace BELRITIA.WeekNumberUtils.Tests
 {
+    /// <summary>
+    ///     Tests of the WeekNumber class through its public calls
+    /// </summary>
     public class WeekNumberTests
     {
+        /// <summary>
+        ///     A week outside 1 to 53 or a year below 1 is refused, naming that parameter
+        /// </summary>
         [Theory]
         [InlineData(2011, 0, "week")]
         [InlineData(2011, 54, "week")]
@@ -16,6 +22,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Equal(parameter, e.ParamName);
         }
 
+        /// <summary>
+        ///     Dates at the year edges fall in the ISO week of their Thursday
+        /// </summary>
         [Theory]
         [InlineData(2021, 1, 1, 2020, 53)]
         [InlineData(2018, 12, 31, 2019, 1)]
@@ -28,6 +37,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Equal(week, weekNumber.Week);
         }
 
+        /// <summary>
+        ///     A yyyyww string gives its year and week, and null is refused
+        /// </summary>
         [Fact]
         public void StringIsReadAsYearAndWeek()
         {
@@ -37,6 +49,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Throws<ArgumentNullException>(() => new WeekNumber((string) null));
         }
 
+        /// <summary>
+        ///     A wrong length, a non-numeric part, or week 00 or 54 is refused
+        /// </summary>
         [Theory]
         [InlineData("20119")]
         [InlineData("2011x9")]
@@ -48,6 +63,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Equal("weekNumber", e.ParamName);
         }
 
+        /// <summary>
+        ///     Date is the Thursday, whether the first Thursday is in January or the previous December
+        /// </summary>
         [Theory]
         [InlineData(2020, 1, 2020, 1, 2)]
         [InlineData(2021, 1, 2021, 1, 7)]
@@ -57,6 +75,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Equal(new DateTime(year, month, day), new WeekNumber(weekYear, week).Date);
         }
 
+        /// <summary>
+        ///     CompareTo orders week numbers and yyyyww strings, and refuses null and other values
+        /// </summary>
         [Fact]
         public void CompareToOrdersWeekNumbersAndStrings()
         {
@@ -69,6 +90,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Throws<ArgumentException>(() => weekNumber.CompareTo((object) "2011x9"));
         }
 
+        /// <summary>
+        ///     The ordering operators compare the year before the week, and refuse null
+        /// </summary>
         [Fact]
         public void OrderingOperatorsCompareYearBeforeWeek()
         {
@@ -83,6 +107,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Throws<ArgumentNullException>(() => later > null);
         }
 
+        /// <summary>
+        ///     The same week made in different ways is equal and hashes alike; null and other types are not equal
+        /// </summary>
         [Fact]
         public void SameWeekMadeInDifferentWaysIsEqual()
         {
@@ -99,6 +126,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.False(fromParts.Equals("202101"));
         }
 
+        /// <summary>
+        ///     The string and int conversions give yyyyww
+        /// </summary>
         [Fact]
         public void ConvertsToStringAndInt()
         {
@@ -111,6 +141,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Equal(201149, number);
         }
 
+        /// <summary>
+        ///     AddWeeks steps forward and back across a year end
+        /// </summary>
         [Fact]
         public void AddWeeksStepsAcrossTheYearEnd()
         {
@@ -121,6 +154,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.Equal(lastWeek, lastWeek.AddWeeks(0));
         }
 
+        /// <summary>
+        ///     BELRITIA weeks run Thursday to Wednesday from the first Thursday of the year
+        /// </summary>
         [Theory]
         [InlineData(2018, 1, 1, 2017, 52)]
         [InlineData(2018, 1, 4, 2018, 1)]
@@ -133,6 +169,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
                          WeekNumber.GetBELRITIAWeekFromDateTime(new DateTime(year, month, day)));
         }
 
+        /// <summary>
+        ///     The 52 BELRITIA weeks run back from today's week, one week at a time
+        /// </summary>
         [Fact]
         public void Belritia52WeeksRunBackFromTodayAcrossTheYearEnd()
         {
