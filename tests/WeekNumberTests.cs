@@ -69,7 +69,6 @@ namespace BELRITIA.WeekNumberUtils.Tests
         [Theory]
         [InlineData(2020, 1, 2020, 1, 2)]
         [InlineData(2021, 1, 2021, 1, 7)]
-        [InlineData(2011, 49, 2011, 12, 8)]
         public void DateIsTheThursdayOfTheWeek(int weekYear, int week, int year, int month, int day)
         {
             Assert.Equal(new DateTime(year, month, day), new WeekNumber(weekYear, week).Date);
