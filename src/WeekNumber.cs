@@ -89,7 +89,7 @@ namespace BELRITIA.WeekNumberUtils
                     "weekNumber");
             }
 
-            if (Week < 1 || Week > 53)
+            if (Year <= 0 || Week < 1 || Week > 53)
             {
                 throw new ArgumentException(
                     "Week number must be in the format 'yyyyww' where yyyy is a year and ww is a week number from 1 to 53.",
@@ -308,7 +308,7 @@ namespace BELRITIA.WeekNumberUtils
             {
                 return false;
             }
-            return GetHashCode() == weekNumber.GetHashCode();
+            return Year == weekNumber.Year && Week == weekNumber.Week;
         }
 
         /// <summary>

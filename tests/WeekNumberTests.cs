@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -50,13 +51,14 @@ namespace BELRITIA.WeekNumberUtils.Tests
         }
 
         /// <summary>
-        ///     A wrong length, a non-numeric part, or week 00 or 54 is refused
+        ///     A wrong length, a non-numeric part, year 0000, or week 00 or 54 is refused
         /// </summary>
         [Theory]
         [InlineData("20119")]
         [InlineData("2011x9")]
         [InlineData("201100")]
         [InlineData("201154")]
+        [InlineData("000001")]
         public void MalformedStringThrows(string weekNumber)
         {
             var e = Assert.Throws<ArgumentException>(() => new WeekNumber(weekNumber));
@@ -107,7 +109,8 @@ namespace BELRITIA.WeekNumberUtils.Tests
         }
 
         /// <summary>
-        ///     The same week made in different ways is equal and hashes alike; null and other types are not equal
+        ///     The same week made in different ways is equal and hashes alike; null, other types and other weeks are not
+        ///     equal, so a set keeps every distinct week
         /// </summary>
         [Fact]
         public void SameWeekMadeInDifferentWaysIsEqual()
@@ -123,6 +126,9 @@ namespace BELRITIA.WeekNumberUtils.Tests
             Assert.False(fromParts == null);
             Assert.False(null == fromParts);
             Assert.False(fromParts.Equals("202101"));
+            var allWeeks = Enumerable.Range(1, 9999)
+                                     .SelectMany(y => Enumerable.Range(1, 52).Select(w => new WeekNumber(y, w)));
+            Assert.Equal(9999 * 52, new HashSet<WeekNumber>(allWeeks).Count);
         }
 
         /// <summary>
