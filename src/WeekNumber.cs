@@ -286,8 +286,7 @@ namespace BELRITIA.WeekNumberUtils
         {
             // Date is a Thursday and whole weeks keep it one, so the DateTime constructor applies
             // no shift. Negative counts step back, and zero gives an equal new instance.
-            var d = Date.AddDays(weeks*7);
-            return new WeekNumber(d);
+            return new WeekNumber(Date.AddDays(weeks*7));
         }
 
         /// <summary>
@@ -366,8 +365,7 @@ namespace BELRITIA.WeekNumberUtils
 
             for (var i = 0; i < 52; i++)
             {
-                var week = GetBELRITIAWeekFromDateTime(today);
-                weeks.Add(week);
+                weeks.Add(GetBELRITIAWeekFromDateTime(today));
                 today = today.AddDays(-7);
             }
 
