@@ -340,11 +340,11 @@ namespace BELRITIA.WeekNumberUtils
             if (dayOfTheYear < weekOneFirstDay)
             {
                 var previousYearStartDay = (int) new DateTime(dateTime.Year - 1, 1, 1, 0, 0, 1).DayOfWeek;
-                var previousYearweekOneFirstDay = ((11 - previousYearStartDay)%7) + 1;
+                var previousYearWeekOneFirstDay = ((11 - previousYearStartDay)%7) + 1;
                 // The span from last year's first Thursday to this year's is whole weeks, so
                 // dividing by 7 gives last year's final week, 52 or 53. For 1 Jan 2018 this is
                 // (365 - 5 + 4) / 7 = 52.
-                week = (new DateTime(dateTime.Year - 1, 12, 31, 0, 0, 1).DayOfYear - previousYearweekOneFirstDay + weekOneFirstDay)/7;
+                week = (new DateTime(dateTime.Year - 1, 12, 31, 0, 0, 1).DayOfYear - previousYearWeekOneFirstDay + weekOneFirstDay)/7;
                 year--;
             }
             else
